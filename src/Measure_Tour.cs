@@ -125,7 +125,7 @@ public class Measure_Tour : MonoBehaviour
         activePreset = GetActivePreset();
 
         CuttingCurve_Settings settings = new CuttingCurve_Settings();
-        if (ProfilView.instance.view == ProfilView_Type.ProfilView_Front)
+        if (ProfilView.instance.view == ProfilView_Type.Front)
         {
             if (sides[0].targets[0].isHorizontal)
             {
