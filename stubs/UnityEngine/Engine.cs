@@ -20,13 +20,16 @@ namespace UnityEngine
         {
             Graphics.drawn.Clear();
             List<MonoBehaviour> behaviours = Running();
+            // A coroutine started during this frame resumes in the next one.
+            List<(MonoBehaviour, Coroutine)> waiting = new List<(MonoBehaviour, Coroutine)>();
+            foreach (MonoBehaviour b in behaviours)
+                foreach (Coroutine c in b.coroutines) waiting.Add((b, c));
             foreach (MonoBehaviour b in behaviours)
                 if (IsRunning(b) && !b.started) { b.started = true; Call(b, "Start"); }
             foreach (MonoBehaviour b in behaviours)
                 if (IsRunning(b) && b.started) Call(b, "Update");
-            foreach (MonoBehaviour b in Running())
-                foreach (Coroutine c in b.coroutines.ToArray())
-                    if (b.coroutines.Contains(c)) b.Step(c);
+            foreach ((MonoBehaviour b, Coroutine c) in waiting)
+                if (b.coroutines.Contains(c)) b.Step(c);
             Time.time += FrameStep;
         }
 

@@ -87,10 +87,8 @@ namespace UnityEngine
 
         public void Pause()
         {
-            Color32[] last = GetPixels32();
+            frame = picture;
             isPlaying = false;
-            frame = new Texture2D(width, height);
-            frame.SetPixels32(last);
         }
 
         private Texture2D Current => isPlaying ? picture : frame;
