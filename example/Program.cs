@@ -106,12 +106,19 @@ public static class Program
             Console.WriteLine("step " + step + ": " + name + " " + view + " (camera back at " + Scene.RenderCamera.transform.position + ", size " + Scene.RenderCamera.orthographicSize + ")");
 
             if (step == 3) Help();
-            if (name == "TourTaille" && view == ProfilView_Type.Front) FarFromEdges(name);
 
             if (isTour) PlaceTour(name, view);
             else PlaceLength(name, view);
             Pointer.Frames(2);
             PrintMeasure(name, isTour, view, steps.Length);
+
+            if (name == "TourPoignet")
+            {
+                FarFromEdges(name);
+                PlaceTour(name, view);
+                Pointer.Frames(2);
+                PrintMeasure(name, isTour, view, steps.Length);
+            }
         }
 
         Console.WriteLine();
@@ -134,11 +141,11 @@ public static class Program
         Pointer.Click(Scene.Summary + "/Restart");
         Pointer.Frames();
         Measure_Save save = Measure_Referencer.instance.save;
-        Console.WriteLine("Restart: the scene reloaded, page " + Page() + "; save: height " + save.taille + ", neck " + (save.tourCou == null ? "none" : "kept"));
+        Console.WriteLine("Restart: the scene reloaded, page " + Page() + "; save: height " + save.taille + ", neck values " + save.tourCou.Length);
     }
 
     #region Steps
-    static void PlaceTour(string name, ProfilView_Type view)
+    public static void PlaceTour(string name, ProfilView_Type view)
     {
         var (y, frontBand, sideBand) = Subject.tours[name];
         Subject.Band band = view == ProfilView_Type.Front ? frontBand : sideBand;
@@ -147,7 +154,7 @@ public static class Program
         Console.WriteLine("  markers 15 units outside the edges drawn at x " + Round(band.LeftAt(y)) + " and " + Round(band.RightAt(y)) + ", height " + y);
     }
 
-    static void PlaceLength(string name, ProfilView_Type view)
+    public static void PlaceLength(string name, ProfilView_Type view)
     {
         var (first, second) = Subject.lengths[name];
         Pointer.DragMarker(Scene.Marker(name, view, 0), first);
@@ -160,7 +167,8 @@ public static class Program
         Transform right = Scene.Marker(name, ProfilView_Type.Front, 1);
         Pointer.DragMarker(right, new Vector2(172, right.position.y));
         Pointer.Frames(2);
-        Console.WriteLine("  right marker dragged far from any edge: front valid " + right.parent.GetComponent<Measure_Tour_Side>().isValid + ", prints '" + Print(UI_Measure_Print_Type.Front) + "'");
+        Console.WriteLine("  right marker dragged far from any edge: prints '" + Print(UI_Measure_Print_Type.Perimeter) + "', '" + Print(UI_Measure_Print_Type.Front)
+            + "'; check mark " + Scene.Get(Scene.List + "/" + name + "/Check").activeSelf + "; end button shown " + Scene.Get(Scene.Measures + "/EndButton").activeSelf + "; dragged back:");
     }
 
     static void Help()
@@ -215,16 +223,16 @@ public static class Program
         Console.WriteLine(what + ": sliders " + Round(Scene.Get<Slider>("Canvas/Gyro/Horizontal").value) + " / " + Round(Scene.Get<Slider>("Canvas/Gyro/Vertical").value) + ", alert shown " + Scene.Get("Canvas/Gyro/Alert").activeSelf);
     }
 
-    static void Type(string field, string text)
+    public static void Type(string field, string text)
     {
         Scene.Get<InputField>(Scene.Infos + "/" + field).text = text;
     }
 
-    static bool Marker(string field) => Scene.Get<Image>(Scene.Infos + "/" + field + "/Error").enabled;
+    public static bool Marker(string field) => Scene.Get<Image>(Scene.Infos + "/" + field + "/Error").enabled;
 
-    static string Print(UI_Measure_Print_Type type) => Scene.Get<Text>(Scene.Measures + "/" + type).text;
+    public static string Print(UI_Measure_Print_Type type) => Scene.Get<Text>(Scene.Measures + "/" + type).text;
 
-    static int Page()
+    public static int Page()
     {
         Transform pages = Scene.Get(Scene.Pages).transform;
         for (int i = 0; i < pages.childCount; i++) if (pages.GetChild(i).gameObject.activeSelf) return i;

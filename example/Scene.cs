@@ -340,7 +340,7 @@ public static class Scene
     /// The outline is half an ellipse from (0, 0) through (1, 0.5) to (0, 1), as two cubic curves;
     /// scaled by the front width and the side depth it is the measured ellipse.
     /// </summary>
-    private static Measure_Tour_Preset TourPreset(string name)
+    public static Measure_Tour_Preset TourPreset(string name)
     {
         const float k = 0.5523f;    // 4 (sqrt 2 - 1) / 3, the control distance of a quarter circle
         Measure_Tour_Preset preset = ScriptableObject.CreateInstance<Measure_Tour_Preset>();

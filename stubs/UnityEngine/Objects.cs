@@ -220,7 +220,8 @@ namespace UnityEngine
         }
     }
 
-    // Unity's serializer never leaves a field of a [Serializable] class null.
+    // Unity's serializer leaves no public field of a [Serializable] class null, nor an array of a
+    // serializable type (it is empty).
     internal static class Serialization
     {
         internal static void Fill(object target)
@@ -228,10 +229,23 @@ namespace UnityEngine
             foreach (FieldInfo field in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
                 Type type = field.FieldType;
-                if (type.IsClass && !type.IsArray && type != typeof(string) && type.IsDefined(typeof(SerializableAttribute), false)
-                    && field.GetValue(target) == null)
-                    field.SetValue(target, Activator.CreateInstance(type));
+                if (field.GetValue(target) != null) continue;
+                if (type.IsArray && type.GetArrayRank() == 1 && IsSerializable(type.GetElementType()))
+                    field.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
+                else if (type.IsClass && !type.IsArray && type != typeof(string) && type.IsDefined(typeof(SerializableAttribute), false))
+                {
+                    object value = Activator.CreateInstance(type);
+                    Fill(value);
+                    field.SetValue(target, value);
+                }
             }
+        }
+
+        private static bool IsSerializable(Type type)
+        {
+            return type.IsPrimitive || type.IsEnum || type == typeof(string) || type.Namespace == "UnityEngine"
+                || typeof(Component).IsAssignableFrom(type) || typeof(ScriptableObject).IsAssignableFrom(type)
+                || type.IsDefined(typeof(SerializableAttribute), false);
         }
     }
 
