@@ -65,10 +65,11 @@ public static class Pointer
     public static void Pinch(float spread)
     {
         Vector2 center = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f), step = new Vector2(spread, 0);
+        Vector2 half = new Vector2(50 + System.Math.Max(spread, 0), 0);
         Input.touches = new[]
         {
-            new Touch { position = center - step - new Vector2(50, 0), deltaPosition = -step },
-            new Touch { position = center + step + new Vector2(50, 0), deltaPosition = step },
+            new Touch { position = center - half, deltaPosition = -step },
+            new Touch { position = center + half, deltaPosition = step },
         };
         Frames();
         Input.touches[0].deltaPosition = Input.touches[1].deltaPosition = Vector2.zero;

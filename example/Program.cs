@@ -100,24 +100,22 @@ public static class Program
         for (int step = 1; step <= Scene.StepCount; step++)
         {
             Pointer.Click(Scene.Measures + "/StepButton/Next");
-            var (name, isTour, _, steps) = Array.Find(Scene.measureTable, m => Array.IndexOf(m.steps, step) >= 0);
-            ProfilView_Type view = (ProfilView_Type)Array.IndexOf(steps, step);
+            var (name, isTour, view, viewCount) = Scene.MeasureAt(step);
             Console.WriteLine();
             Console.WriteLine("step " + step + ": " + name + " " + view + " (camera back at " + Scene.RenderCamera.transform.position + ", size " + Scene.RenderCamera.orthographicSize + ")");
 
             if (step == 3) Help();
 
-            if (isTour) PlaceTour(name, view);
-            else PlaceLength(name, view);
+            Place(name, isTour, view);
             Pointer.Frames(2);
-            PrintMeasure(name, isTour, view, steps.Length);
+            PrintMeasure(name, isTour, view, viewCount);
 
             if (name == "TourPoignet")
             {
                 FarFromEdges(name);
-                PlaceTour(name, view);
+                Place(name, isTour, view);
                 Pointer.Frames(2);
-                PrintMeasure(name, isTour, view, steps.Length);
+                PrintMeasure(name, isTour, view, viewCount);
             }
         }
 
@@ -145,7 +143,16 @@ public static class Program
     }
 
     #region Steps
-    public static void PlaceTour(string name, ProfilView_Type view)
+    /// <summary>
+    /// Drags the markers of a measure's view onto the edges the subject was drawn with.
+    /// </summary>
+    public static void Place(string name, bool isTour, ProfilView_Type view)
+    {
+        if (isTour) PlaceTour(name, view);
+        else PlaceLength(name, view);
+    }
+
+    static void PlaceTour(string name, ProfilView_Type view)
     {
         var (y, frontBand, sideBand) = Subject.tours[name];
         Subject.Band band = view == ProfilView_Type.Front ? frontBand : sideBand;
@@ -154,7 +161,7 @@ public static class Program
         Console.WriteLine("  markers 15 units outside the edges drawn at x " + Round(band.LeftAt(y)) + " and " + Round(band.RightAt(y)) + ", height " + y);
     }
 
-    public static void PlaceLength(string name, ProfilView_Type view)
+    static void PlaceLength(string name, ProfilView_Type view)
     {
         var (first, second) = Subject.lengths[name];
         Pointer.DragMarker(Scene.Marker(name, view, 0), first);

@@ -34,6 +34,15 @@ public static class Scene
         ("EntreJambes", false, Measure_Target_Side.Top, new[] { 21 }),
     };
 
+    /// <summary>
+    /// The measure and view that a step of the list selects.
+    /// </summary>
+    public static (string name, bool isTour, ProfilView_Type view, int viewCount) MeasureAt(int step)
+    {
+        var (name, isTour, _, steps) = Array.Find(measureTable, m => Array.IndexOf(m.steps, step) >= 0);
+        return (name, isTour, (ProfilView_Type)Array.IndexOf(steps, step), steps.Length);
+    }
+
     public const string Canvas = "Canvas", Pages = "Canvas/Pages", Infos = "Canvas/Pages/Infos", Photos = "Canvas/Pages/Photos",
         Measures = "Canvas/Pages/Measures", List = "Canvas/Pages/Measures/List", Summary = "Canvas/Pages/Summary";
 

@@ -56,9 +56,23 @@ static class Session
     public static void Calibrate()
     {
         StepTo(1);
-        Program.PlaceLength("Taille", ProfilView_Type.Front);
+        Program.Place("Taille", false, ProfilView_Type.Front);
         StepTo(1);
-        Program.PlaceLength("Taille", ProfilView_Type.Side);
+        Program.Place("Taille", false, ProfilView_Type.Side);
+    }
+
+    /// <summary>
+    /// Steps through the list from the start, placing each measure's markers on the drawn edges.
+    /// </summary>
+    public static void MeasureAll(int lastStep = Scene.StepCount)
+    {
+        for (int step = 1; step <= lastStep; step++)
+        {
+            StepTo(1);
+            var (name, isTour, view, _) = Scene.MeasureAt(step);
+            Program.Place(name, isTour, view);
+        }
+        Pointer.Frames(2);
     }
 
     public static bool Check(string measure) => Scene.Get(Scene.List + "/" + measure + "/Check").activeSelf;
