@@ -257,9 +257,7 @@ public class JobTests : IDisposable
     [Fact]
     public void SummaryShowsTheSaveWithTheDerivedLengths()
     {
-        Session.ToMeasures();
-        Session.MeasureAll();
-        Pointer.Click(Scene.Measures + "/EndButton/Finish");
+        Session.ToSummary();
         Assert.Equal(3, Program.Page());
 
         Measure_Save save = Measure_Referencer.instance.save;
@@ -276,9 +274,7 @@ public class JobTests : IDisposable
     [Fact]
     public void SendOpensTheAddressWithTheRoundedSaveAndLinkOpensItsPage()
     {
-        Session.ToMeasures();
-        Session.MeasureAll();
-        Pointer.Click(Scene.Measures + "/EndButton/Finish");
+        Session.ToSummary();
         Pointer.Click(Scene.Summary + "/Send");
         Measure_Save save = Measure_Referencer.instance.save;
         string url = Application.openedUrls[0];
@@ -293,9 +289,7 @@ public class JobTests : IDisposable
     [Fact]
     public void RestartReloadsTheSceneWithAnEmptySave()
     {
-        Session.ToMeasures();
-        Session.MeasureAll();
-        Pointer.Click(Scene.Measures + "/EndButton/Finish");
+        Session.ToSummary();
         Pointer.Click(Scene.Summary + "/Restart");
         Assert.Equal(0, Program.Page());
         Assert.Equal(0, Measure_Referencer.instance.save.taille);

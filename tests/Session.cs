@@ -75,6 +75,13 @@ static class Session
         Pointer.Frames(2);
     }
 
+    public static void ToSummary()
+    {
+        ToMeasures();
+        MeasureAll();
+        Pointer.Click(Scene.Measures + "/EndButton/Finish");
+    }
+
     public static bool Check(string measure) => Scene.Get(Scene.List + "/" + measure + "/Check").activeSelf;
 
     public static float Cm(UI_Measure_Print_Type type) => float.Parse(Program.Print(type).Replace(" cm", ""));
