@@ -162,8 +162,10 @@ public class JobTests : IDisposable
         Pointer.Frames();
         Assert.Equal("", Program.Print(UI_Measure_Print_Type.Perimeter));
         Assert.False(Session.Check("TourPoitrine"));
-        Assert.Contains(Graphics.drawn, d => d.material == Line_DB.instance.emptyCut.mat);
         Assert.DoesNotContain(Graphics.drawn, d => d.material == Line_DB.instance.cut.mat);
+        // The empty cut line reaches the crop offset (10) beside the far marker.
+        Mesh emptyCut = Graphics.drawn.Find(d => d.material == Line_DB.instance.emptyCut.mat).mesh;
+        Assert.Contains(emptyCut.vertices, v => v.x > 161 && v.x < 164);
     }
 
     [Fact]
