@@ -218,8 +218,8 @@ public static class Program
     static void PrintPhoto(int view)
     {
         Texture2D photo = Photo.instance.photosLR[view];
-        Console.WriteLine((ProfilView_Type)view + " photo: " + photo.width + " x " + photo.height + " upright (top middle " + (photo.GetPixelBilinear(0.5f, 0.99f).r < 0.5f ? "dark" : "light")
-            + ", top left " + (photo.GetPixelBilinear(0.02f, 0.99f).r < 0.5f ? "dark" : "light") + "), bbox " + Photo.instance.bbox[0] + " to " + Photo.instance.bbox[1]);
+        Console.WriteLine((ProfilView_Type)view + " photo: " + photo.width + " x " + photo.height + ", head at the top " + (photo.GetPixelBilinear(0.5f, 0.92f).r < 0.5f)
+            + ", ground below the feet " + (photo.GetPixelBilinear(0.5f, 0.02f).r > 0.5f) + ", bbox " + Photo.instance.bbox[0] + " to " + Photo.instance.bbox[1]);
     }
 
     static void Tilt(Vector3 gravity, string what)
