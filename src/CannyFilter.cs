@@ -105,7 +105,7 @@ public static class CannyFilter
                 float angle = Mathf.Atan2(gradient.y, gradient.x) * Mathf.Rad2Deg;
                 // Shifting by 22.5 degrees before the modulo puts each of the four direction bins
                 // centred on its axis or diagonal.
-                angle = (angle - 22.5f) % 180f;
+                angle = (angle + 22.5f) % 180f;
 
                 // C# % keeps the sign of the dividend, so negative angles are moved into 0 to 180.
                 if (angle < 0) angle += 180;

@@ -25,15 +25,14 @@ public class CanvasRT_Render
         if (CanvasRT_Manager.instance.canvasRTPanel == null)
             return;
 
-        // The texture came from GetTemporary, so Release frees the GPU memory while the object
-        // stays.
+        // The texture came from GetTemporary, so it goes back to the pool.
         if (renderRT != null)
-            renderRT.Release();
+            RenderTexture.ReleaseTemporary(renderRT);
 
         // 24 bits of depth buffer for the render camera; size is taken in pixels after the canvas
         // scale.
-        renderRT = RenderTexture.GetTemporary((int)rectSize.x, (int)rectSize.y, 24, RenderTextureFormat.ARGB32);
-        renderRT.antiAliasing = 2;
+        // Anti-aliasing is given here, since it cannot change once the texture is created.
+        renderRT = RenderTexture.GetTemporary((int)rectSize.x, (int)rectSize.y, 24, RenderTextureFormat.ARGB32, RenderTextureReadWrite.Default, 2);
 
         // Both camera target and the panel image must point to the new texture, or the panel shows
         // the freed one.

@@ -5,7 +5,7 @@ public static class Math_Utility {
 
     /// <summary>
     /// Intersects two infinite lines. Returns false and zero when they are parallel or not coplanar
-    /// within Epsilon. The vectors need not be unit length.
+    /// within 0.0001. The vectors need not be unit length.
     /// </summary>
     public static bool LineLineIntersection(out Vector3 intersection, Vector3 linePoint1, Vector3 lineVec1, Vector3 linePoint2, Vector3 lineVec2) {
         Vector3 lineVec3 = linePoint2 - linePoint1;
@@ -15,7 +15,7 @@ public static class Math_Utility {
         float planarFactor = Vector3.Dot(lineVec3, crossVec1and2);
 
         //is coplanar, and not parrallel
-        if (Mathf.Abs(planarFactor) < Mathf.Epsilon && crossVec1and2.sqrMagnitude > Mathf.Epsilon) {
+        if (Mathf.Abs(planarFactor) < 0.0001f && crossVec1and2.sqrMagnitude > Mathf.Epsilon) {
             float s = Vector3.Dot(crossVec3and2, crossVec1and2) / crossVec1and2.sqrMagnitude;
             intersection = linePoint1 + (lineVec1 * s);
             return true;

@@ -60,6 +60,7 @@ public class Measure_Height_Side : MonoBehaviour
         
         // Check if move measure length or not
         if (targets[0].moveInfo.asMove || targets[1].moveInfo.asMove) {
+            Destroy(cutMesh);
             cutMesh = GetCutMesh(preset);
 
             // World distance, ignoring z, before scaling.

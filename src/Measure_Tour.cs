@@ -60,6 +60,8 @@ public class Measure_Tour : MonoBehaviour
     void Update()
     {
         int sidesCount = sides.Length;
+        // The genre may have changed since Start.
+        activePreset = GetActivePreset();
         if(isActive)
         {
             // Each side processes its markers before the result is computed, so UpdateMeasure sees

@@ -83,6 +83,7 @@ public class Measure_Tour_Side : MonoBehaviour
         // Validity and length change only when a marker moved; otherwise the last result stays.
         if (targets[0].moveInfo.asMove || targets[1].moveInfo.asMove)
         {
+            Destroy(cutMesh);
             isValid = targets[0].measureInfos.isValid && targets[1].measureInfos.isValid;
             if (isValid)
             {

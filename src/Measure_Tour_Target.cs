@@ -93,10 +93,12 @@ public class Measure_Tour_Target : MonoBehaviour
                 if (measureInfos.isValid)
                 {
                     measureInfos.testPoint = CuttingPlane.GetCuttingPoints(transform, preset, measureInfos.vectorEdges, isHorizontal);
+                    Destroy(skinMesh);
                     skinMesh = Line_Utility.Generate(measureInfos.vectorEdges, Line_DB.instance.skin);
                 }
             }
 
+            Destroy(arrowMesh);
             arrowMesh = GetArrowMesh(preset);
         }
 

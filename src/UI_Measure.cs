@@ -159,10 +159,10 @@ public class UI_Measure : MonoBehaviour, IPointerClickHandler
 
     private void ScenarioValid()
     {
-        image.color = isActive ? UI_Render.instnace.buttonSelect : (isValid) ? UI_Render.instnace.measureValid : UI_Render.instnace.buttonBase;
-        image.raycastTarget = true;
         // The first measure is marked valid once the scenario starts.
         if (isFirst) { isValid = true; checkGo.SetActive(isValid); }
+        image.color = isActive ? UI_Render.instnace.buttonSelect : (isValid) ? UI_Render.instnace.measureValid : UI_Render.instnace.buttonBase;
+        image.raycastTarget = true;
             
     }
     #endregion

@@ -59,6 +59,7 @@ public class UI_Onboarding_Open : MonoBehaviour,IPointerClickHandler
         {
             image.color = UI_Render.instnace.buttonInactive;
             image.raycastTarget = isAnim = false;
+            transform.localScale = Vector3.one;
         }
     }
     #endregion

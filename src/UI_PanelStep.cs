@@ -36,8 +36,9 @@ public class UI_PanelStep : MonoBehaviour
     }
     public void GoTo(int index)
     {
-        transform.GetChild(index).gameObject.SetActive(true);
+        // The current page is hidden first, so going to the page already shown leaves it visible.
         transform.GetChild(current).gameObject.SetActive(false);
+        transform.GetChild(index).gameObject.SetActive(true);
         current = index;
     }
 }

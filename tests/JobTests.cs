@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -141,7 +142,10 @@ public class JobTests : IDisposable
     [Fact]
     public void CircumferenceIsTheEllipseOfTheFoundWidthAndDepth()
     {
-        Session.ToMeasures();
+        Session.ToMeasures(genre: Measure_Genre.Femme);
+        // Only the genre picked gives the ellipse: the other outline is cut to its first half.
+        Measure_Tour tour = Scene.Get<Measure_Tour>("Measures/TourPoitrine");
+        tour.presetHomme.bezierCurves = new[] { tour.presetHomme.bezierCurves[0] };
         Session.Calibrate();
         Session.StepTo(2);
         Program.Place("TourPoitrine", true, ProfilView_Type.Front);
@@ -158,8 +162,14 @@ public class JobTests : IDisposable
         Assert.True(Session.Check("TourPoitrine"));
         Assert.Contains(Graphics.drawn, d => d.material == Line_DB.instance.cut.mat);
 
+        List<Graphics.Draw> lines = Graphics.drawn.FindAll(d => d.material != Line_DB.instance.skin.mat);
         Pointer.DragMarker(Scene.Marker("TourPoitrine", ProfilView_Type.Side, 1), new Vector2(172, y));
         Pointer.Frames();
+        // The move rebuilt the far marker's arrow and the cut line, and freed the meshes they replaced.
+        List<Graphics.Draw> replaced = lines.FindAll(d => !Graphics.drawn.Exists(now => now.mesh == d.mesh));
+        Assert.Equal(2, replaced.Count);
+        Assert.All(replaced, d => Assert.Contains(d.mesh, UnityEngine.Object.destroyed));
+        Assert.DoesNotContain(Graphics.drawn, d => UnityEngine.Object.destroyed.Contains(d.mesh));
         Assert.Equal("", Program.Print(UI_Measure_Print_Type.Perimeter));
         Assert.False(Session.Check("TourPoitrine"));
         Assert.DoesNotContain(Graphics.drawn, d => d.material == Line_DB.instance.cut.mat);
@@ -260,6 +270,8 @@ public class JobTests : IDisposable
     public void SummaryShowsTheSaveWithTheDerivedLengths()
     {
         Session.ToSummary();
+        Assert.Equal(3, Program.Page());
+        UI_PanelStep.instance.GoTo(3);      // a GoTo for the page shown keeps it
         Assert.Equal(3, Program.Page());
 
         Measure_Save save = Measure_Referencer.instance.save;

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -41,6 +42,21 @@ public class RuleTests
         Transform outside = new GameObject("Outside").transform;
         outside.position = new Vector3(10, 100, 0);
         Assert.False(CuttingPlane.Crop(outside, preset.cuttingPlane, picture).isValid);
+
+        // A slanted border (x - 20 = 0.6 (y - 20)) keeps an edge pixel on every row.
+        Measure_Infos slanted = new Measure_Infos { width = 40, height = 40, pixels = new Color[1600] };
+        for (int i = 0; i < 1600; i++) slanted.pixels[i] = i % 40 - 20 < 0.6f * (i / 40 - 20) ? Color.black : Color.white;
+        bool[,] slantedEdges = CannyFilter.Process(slanted, preset.cannyFilter).cannyEdges;
+        for (int y = 1; y < 39; y++) Assert.True(Enumerable.Range(0, 40).Any(x => slantedEdges[x, y]), "row " + y);
+    }
+
+    [Fact]
+    public void LinesThroughOnePointMeetThere()
+    {
+        Vector3 point = new Vector3(12.3f, 45.6f, 7.8f), start = new Vector3(1.7f, 3.1f, 9.4f), direction = new Vector3(0.3f, 0.9f, -0.4f);
+        Assert.True(Math_Utility.LineLineIntersection(out Vector3 intersection, start, point - start, point - direction * 2, direction));
+        Assert.Equal(point, intersection);
+        Assert.False(Math_Utility.LineLineIntersection(out intersection, start, direction, point, direction));
     }
 
     [Fact]

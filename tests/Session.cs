@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -23,18 +24,19 @@ static class Session
         Pointer.Frames();
     }
 
-    public static void ToPhotos(string height = "180")
+    public static void ToPhotos(string height = "180", Measure_Genre genre = Measure_Genre.Homme)
     {
         Start();
+        Scene.Get<Dropdown>(Scene.Infos + "/Genre").value = (int)genre;
         Program.Type("Age", "30");
         Program.Type("Taille", height);
         Program.Type("Poids", "70");
         Pointer.Click(Scene.Infos + "/Next");
     }
 
-    public static void ToMeasures(string height = "180")
+    public static void ToMeasures(string height = "180", Measure_Genre genre = Measure_Genre.Homme)
     {
-        ToPhotos(height);
+        ToPhotos(height, genre);
         WebCamTexture.pictureRotation = 0;
         WebCamTexture.picture = front;
         Photo.instance.TakeAShot(0);

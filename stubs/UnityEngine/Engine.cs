@@ -54,6 +54,7 @@ namespace UnityEngine
                 if (go.transform.parent == null && go.activeInHierarchy) go.Deactivate();
             objects.Clear();
             Graphics.drawn.Clear();
+            Object.destroyed.Clear();
         }
 
         public static bool Guard(Action action)

@@ -107,7 +107,18 @@ namespace UnityEngine
         }
     }
 
-    public class Component
+    // Destroy frees an object's native memory; the stand-in only records what was destroyed.
+    public class Object
+    {
+        public static readonly List<Object> destroyed = new List<Object>();
+
+        public static void Destroy(Object obj)
+        {
+            if (obj != null) destroyed.Add(obj);
+        }
+    }
+
+    public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;

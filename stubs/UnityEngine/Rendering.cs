@@ -9,6 +9,7 @@ namespace UnityEngine
     public enum TextureFormat { ARGB32, RGB24 }
 
     public enum RenderTextureFormat { ARGB32 }
+    public enum RenderTextureReadWrite { Default }
 
     public class Texture
     {
@@ -64,12 +65,12 @@ namespace UnityEngine
     {
         public int antiAliasing = 1;
 
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format)
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format, RenderTextureReadWrite readWrite, int antiAliasing)
         {
-            return new RenderTexture { width = width, height = height };
+            return new RenderTexture { width = width, height = height, antiAliasing = antiAliasing };
         }
 
-        public void Release() { }
+        public static void ReleaseTemporary(RenderTexture temp) { }
     }
 
     // Serves the picture the host points it at, with the rotation the host sets; keeps its last frame
@@ -104,7 +105,7 @@ namespace UnityEngine
         public Texture mainTexture;
     }
 
-    public class Mesh
+    public class Mesh : Object
     {
         public Vector3[] vertices;
         public int[] triangles;
