@@ -67,6 +67,8 @@ public class Measure_Height_Target : MonoBehaviour
         // are drawn again.
         if (moveInfo.AsMoved(transform))
         {
+            Destroy(arrowMesh);
+            Destroy(measureMesh);
             arrowMesh = GetArrowMesh(preset);
             measureMesh = GetCutMesh(preset);
         }

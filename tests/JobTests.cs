@@ -110,8 +110,12 @@ public class JobTests : IDisposable
         Assert.Equal(1f, Measure_Referencer.instance.heightRatio[1]);
 
         Session.StepTo(1);
+        List<Mesh> lines = Graphics.drawn.ConvertAll(d => d.mesh).FindAll(m => m != R3D_Primitive.instnace.quad);
         Pointer.DragMarker(Scene.Marker("Taille", ProfilView_Type.Side, 0), new Vector2(100, 185));
         Pointer.DragMarker(Scene.Marker("Taille", ProfilView_Type.Side, 1), new Vector2(100, 14));
+        // Both markers' arrow and cut lines and the length line were rebuilt, and the old meshes freed.
+        Assert.Equal(5, lines.Count);
+        Assert.All(lines, m => Assert.Contains(m, UnityEngine.Object.destroyed));
         Assert.Equal(1f, Measure_Referencer.instance.heightRatio[1], 5);
         Assert.Equal(new[] { 190f, 10f, 185f, 14f }, Measure_Referencer.instance.save.tailleTargets);
         Assert.True(Session.Check("Taille"));
