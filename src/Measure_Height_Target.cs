@@ -111,7 +111,7 @@ public class Measure_Height_Target : MonoBehaviour
         Graphics.DrawMesh(measureMesh, Vector3.zero, Quaternion.identity, Line_DB.instance.emptyCut.mat, 0);
 
         // The grip quad is drawn at z = -1, in front of the line meshes at z = 0.
-        Graphics.DrawMesh(R3D_Primitive.instnace.quad, Matrix_Utility.GetMatrix(new Vector3(pos.x, pos.y, -1), isHorizontal ? new Vector3(0, 0, 90) : Vector3.zero, new Vector2(preset.gripScale, preset.gripScale)), UI_Render.instnace.gripMat02, 0);
+        Graphics.DrawMesh(R3D_Primitive.instance.quad, Matrix_Utility.GetMatrix(new Vector3(pos.x, pos.y, -1), isHorizontal ? new Vector3(0, 0, 90) : Vector3.zero, new Vector2(preset.gripScale, preset.gripScale)), UI_Render.instance.gripMat02, 0);
 
         Vector3 offset = pos + transform.right * preset.arrowDistX;
         Vector3 rotation = Vector3.zero;
@@ -136,6 +136,6 @@ public class Measure_Height_Target : MonoBehaviour
             offset.x += preset.arrowDistY;
             rotation.z = 90;
         }
-        Graphics.DrawMesh(R3D_Primitive.instnace.quad, Matrix_Utility.GetMatrix(offset, rotation, new Vector2(preset.arrowScale, preset.arrowScale * 0.5f)), UI_Render.instnace.arrowMat, 0);
+        Graphics.DrawMesh(R3D_Primitive.instance.quad, Matrix_Utility.GetMatrix(offset, rotation, new Vector2(preset.arrowScale, preset.arrowScale * 0.5f)), UI_Render.instance.arrowMat, 0);
     }
 }

@@ -148,7 +148,7 @@ public class Measure_Tour_Target : MonoBehaviour
         // The grip size is fixed at 15 here, while the height marker reads its size from its
         // preset.
         float gripScale = 15;
-        Graphics.DrawMesh(R3D_Primitive.instnace.quad, Matrix_Utility.GetMatrix(new Vector3(pos.x, pos.y, -2), Vector3.zero, new Vector2(gripScale, gripScale)), UI_Render.instnace.gripMat01, 0);
+        Graphics.DrawMesh(R3D_Primitive.instance.quad, Matrix_Utility.GetMatrix(new Vector3(pos.x, pos.y, -2), Vector3.zero, new Vector2(gripScale, gripScale)), UI_Render.instance.gripMat01, 0);
 
         if (measureInfos.isValid)
         {
@@ -156,7 +156,7 @@ public class Measure_Tour_Target : MonoBehaviour
 
             Vector3 pointPos = isHorizontal ? new Vector3(measureInfos.testPoint.x, pos.y, -3) : new Vector3(pos.x, measureInfos.testPoint.y, -3);
             float pointScale = 2;
-            Graphics.DrawMesh(R3D_Primitive.instnace.quad, Matrix_Utility.GetMatrix(pointPos, Vector3.zero, new Vector2(pointScale, pointScale)), UI_Render.instnace.pointMat, 0);
+            Graphics.DrawMesh(R3D_Primitive.instance.quad, Matrix_Utility.GetMatrix(pointPos, Vector3.zero, new Vector2(pointScale, pointScale)), UI_Render.instance.pointMat, 0);
         }
     }
 

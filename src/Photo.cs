@@ -49,7 +49,7 @@ public class Photo : MonoBehaviour
         photoMat.mainTexture = photo;
         // Drawn at z = 1, behind the lines at z = 0 and the markers in front of them.
         Vector2 center = (bbox[0] + bbox[1]) * 0.5f;
-        Graphics.DrawMesh(R3D_Primitive.instnace.quad, Matrix_Utility.GetMatrix(new Vector3(center.x, center.y, 1), Vector3.zero, bbox[1] - bbox[0]), photoMat, 0);
+        Graphics.DrawMesh(R3D_Primitive.instance.quad, Matrix_Utility.GetMatrix(new Vector3(center.x, center.y, 1), Vector3.zero, bbox[1] - bbox[0]), photoMat, 0);
     }
 
     public void TakeAShot(int view)

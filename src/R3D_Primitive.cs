@@ -6,14 +6,14 @@ using UnityEngine;
 /// </summary>
 public class R3D_Primitive : MonoBehaviour
 {
-    public static R3D_Primitive instnace;
+    public static R3D_Primitive instance;
 
     [ReadOnly]
     public Mesh quad;
 
     private void Awake()
     {
-        instnace = this;
+        instance = this;
         quad = GetQuad();
     }
 

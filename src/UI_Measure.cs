@@ -98,7 +98,7 @@ public class UI_Measure : MonoBehaviour, IPointerClickHandler
         viewGo.SetActive(value);
 
         // Colour priority: selected, then validated, then base or inactive by clickability.
-        image.color = value ? UI_Render.instnace.buttonSelect : (isValid) ? UI_Render.instnace.measureValid : (image.raycastTarget) ? UI_Render.instnace.buttonBase : UI_Render.instnace.buttonInactive;
+        image.color = value ? UI_Render.instance.buttonSelect : (isValid) ? UI_Render.instance.measureValid : (image.raycastTarget) ? UI_Render.instance.buttonBase : UI_Render.instance.buttonInactive;
         
     }
 
@@ -145,7 +145,7 @@ public class UI_Measure : MonoBehaviour, IPointerClickHandler
         // A group toggle always clears this entry's selection, whatever value it carries.
         isActive = false;
 
-        image.color = (isValid) ? UI_Render.instnace.measureValid : (image.raycastTarget) ? UI_Render.instnace.buttonBase : UI_Render.instnace.buttonInactive;
+        image.color = (isValid) ? UI_Render.instance.measureValid : (image.raycastTarget) ? UI_Render.instance.buttonBase : UI_Render.instance.buttonInactive;
         viewGo.SetActive(false);
     }
 
@@ -153,7 +153,7 @@ public class UI_Measure : MonoBehaviour, IPointerClickHandler
     {
         // Only the event matching this measure's name counts; the referencer then re-checks
         // whether every measure is valid.
-        if (isValidInfo.measureName == measureName.ToString()) { isValid = isValidInfo.status; checkGo.SetActive(isValid); UI_MeasureReferencer.instace.GetIsValid(); }
+        if (isValidInfo.measureName == measureName.ToString()) { isValid = isValidInfo.status; checkGo.SetActive(isValid); UI_MeasureReferencer.instance.GetIsValid(); }
 
     }
 
@@ -161,7 +161,7 @@ public class UI_Measure : MonoBehaviour, IPointerClickHandler
     {
         // The first measure is marked valid once the scenario starts.
         if (isFirst) { isValid = true; checkGo.SetActive(isValid); }
-        image.color = isActive ? UI_Render.instnace.buttonSelect : (isValid) ? UI_Render.instnace.measureValid : UI_Render.instnace.buttonBase;
+        image.color = isActive ? UI_Render.instance.buttonSelect : (isValid) ? UI_Render.instance.measureValid : UI_Render.instance.buttonBase;
         image.raycastTarget = true;
             
     }
@@ -178,7 +178,7 @@ public class UI_Measure : MonoBehaviour, IPointerClickHandler
         Measure_Event_Select.Select(isActive, measureName.ToString());
         UI_ProfilView_Event_Select.Select(ProfilView_Type.Front); ProfilView.instance.Switch(ProfilView_Type.Front);
         // Throws if viewSteps is empty.
-        UI_MeasureReferencer.instace.SetStepIndex(viewSteps[0]);
+        UI_MeasureReferencer.instance.SetStepIndex(viewSteps[0]);
     }
     #endregion
 

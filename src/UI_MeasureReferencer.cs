@@ -6,7 +6,7 @@ using UnityEngine;
 public class UI_MeasureReferencer : MonoBehaviour
 {
     #region Variables Editor
-    public static UI_MeasureReferencer instace;
+    public static UI_MeasureReferencer instance;
     public UI_Measure[] measures;
     public GameObject stepButtonGo;
     public GameObject endButtonGo;
@@ -25,7 +25,7 @@ public class UI_MeasureReferencer : MonoBehaviour
     #region Builts
     void Awake()
     {
-        instace = this;
+        instance = this;
     }
 
     void Start()

@@ -51,7 +51,7 @@ public class UI_Measure_Group : MonoBehaviour,IPointerClickHandler
         Measure_Event_Select.Select(false,string.Empty);
         UI_ProfilView_Event_Select.Select(ProfilView_Type.Front); ProfilView.instance.Switch(ProfilView_Type.Front);
         // -1 is the step index outside every measure.
-        UI_MeasureReferencer.instace.SetStepIndex(-1);
+        UI_MeasureReferencer.instance.SetStepIndex(-1);
     }
     #endregion
 
@@ -60,7 +60,7 @@ public class UI_Measure_Group : MonoBehaviour,IPointerClickHandler
     {
         // Step indices below 0 or above stepCount count as leaving the measures and close the
         // group.
-        if(index <= -1 || index > UI_MeasureReferencer.instace.stepCount)
+        if(index <= -1 || index > UI_MeasureReferencer.instance.stepCount)
         {
             SwitchSelect(false);
             UI_Measure_Group_Event_Select.Select(false);
@@ -74,7 +74,7 @@ public class UI_Measure_Group : MonoBehaviour,IPointerClickHandler
     #region Functions Private
     private void SwitchSelect(UI_Measure measure)
     {
-        Color selectColor = UI_Render.instnace.buttonBase;
+        Color selectColor = UI_Render.instance.buttonBase;
         image.color = selectColor;
         verticalImage.color = selectColor;
         isActive = false;
@@ -82,7 +82,7 @@ public class UI_Measure_Group : MonoBehaviour,IPointerClickHandler
 
     private void SwitchSelect(bool value)
     {
-        Color selectColor = (value) ? UI_Render.instnace.buttonSelect : UI_Render.instnace.buttonBase;
+        Color selectColor = (value) ? UI_Render.instance.buttonSelect : UI_Render.instance.buttonBase;
         image.color = selectColor;
         verticalImage.color = selectColor;
         isActive = value;

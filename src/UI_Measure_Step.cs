@@ -26,7 +26,7 @@ public class UI_Measure_Step : MonoBehaviour,IPointerClickHandler
     public void Process()
     {
         // The referencer clamps the index and raises the step event only on change.
-        UI_MeasureReferencer.instace.SetStepIndex(choice);
+        UI_MeasureReferencer.instance.SetStepIndex(choice);
     }
     #endregion
 }

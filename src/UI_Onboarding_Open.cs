@@ -17,7 +17,7 @@ public class UI_Onboarding_Open : MonoBehaviour,IPointerClickHandler
     {
         image = gameObject.GetComponent<Image>();
 
-        image.color = UI_Render.instnace.buttonInactive;
+        image.color = UI_Render.instance.buttonInactive;
         // Not clickable until a measure is selected.
         image.raycastTarget = false;
     }
@@ -31,7 +31,7 @@ public class UI_Onboarding_Open : MonoBehaviour,IPointerClickHandler
         // [0, 1] for the colour blend.
         float scale = 1 + cosAlpha * animScale;
         transform.localScale = new Vector3(scale, scale, scale);
-        image.color = Color.Lerp(UI_Render.instnace.buttonBase, UI_Render.instnace.buttonSelect, cosAlpha * 0.5f + 0.5f);
+        image.color = Color.Lerp(UI_Render.instance.buttonBase, UI_Render.instance.buttonSelect, cosAlpha * 0.5f + 0.5f);
     }
 
     void OnEnable()
@@ -50,14 +50,14 @@ public class UI_Onboarding_Open : MonoBehaviour,IPointerClickHandler
     {
         if (status)
         {
-            image.color = UI_Render.instnace.buttonBase;
+            image.color = UI_Render.instance.buttonBase;
             // Clickability and pulsing are switched together.
             image.raycastTarget = isAnim = true;
             UI_Onboarding.instance.Select(measureName);
         }
         else
         {
-            image.color = UI_Render.instnace.buttonInactive;
+            image.color = UI_Render.instance.buttonInactive;
             image.raycastTarget = isAnim = false;
             transform.localScale = Vector3.one;
         }
@@ -73,7 +73,7 @@ public class UI_Onboarding_Open : MonoBehaviour,IPointerClickHandler
             UI_Onboarding.instance.Open(true);
             isAnim = false;
             transform.localScale = Vector3.one;
-            image.color = UI_Render.instnace.buttonBase;            
+            image.color = UI_Render.instance.buttonBase;            
         }
     }
     #endregion

@@ -48,7 +48,7 @@ public class UI_ProfilView : MonoBehaviour,IPointerClickHandler
         UI_ProfilView_Event_Select.Select(view);
         ProfilView.instance.Switch(view);
         // Moves the step index without raising the step event.
-        UI_MeasureReferencer.instace.SetStepIndex(stepIndex);
+        UI_MeasureReferencer.instance.SetStepIndex(stepIndex);
     }
     #endregion
 
@@ -62,7 +62,7 @@ public class UI_ProfilView : MonoBehaviour,IPointerClickHandler
     #region Coroutines
     private void SwitchSelect(bool value)
     {
-        image.color = value ? UI_Render.instnace.buttonSelect : UI_Render.instnace.buttonBase;
+        image.color = value ? UI_Render.instance.buttonSelect : UI_Render.instance.buttonBase;
     }
     #endregion
 }

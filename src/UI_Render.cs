@@ -6,7 +6,7 @@ using UnityEngine;
 public class UI_Render : MonoBehaviour
 {
     #region Variables Editor
-    public static UI_Render instnace;
+    public static UI_Render instance;
 
     public Material gripMat01, gripMat02,pointMat,arrowMat,mesureLineMat;
     public Color buttonBase, buttonInactive, buttonSelect,measureValid;
@@ -15,7 +15,7 @@ public class UI_Render : MonoBehaviour
     #region Builts
     void Awake()
     {
-        instnace = this;
+        instance = this;
     }
     #endregion
 

@@ -110,7 +110,7 @@ public class JobTests : IDisposable
         Assert.Equal(1f, Measure_Referencer.instance.heightRatio[1]);
 
         Session.StepTo(1);
-        List<Mesh> lines = Graphics.drawn.ConvertAll(d => d.mesh).FindAll(m => m != R3D_Primitive.instnace.quad);
+        List<Mesh> lines = Graphics.drawn.ConvertAll(d => d.mesh).FindAll(m => m != R3D_Primitive.instance.quad);
         Pointer.DragMarker(Scene.Marker("Taille", ProfilView_Type.Side, 0), new Vector2(100, 185));
         Pointer.DragMarker(Scene.Marker("Taille", ProfilView_Type.Side, 1), new Vector2(100, 14));
         // Both markers' arrow and cut lines and the length line were rebuilt, and the old meshes freed.
@@ -190,7 +190,7 @@ public class JobTests : IDisposable
         {
             Session.StepTo(1);
             var (name, _, view, _) = Scene.MeasureAt(step);
-            Assert.Equal(UI_Render.instnace.buttonSelect, Scene.Get<Image>(Scene.List + "/" + name).color);
+            Assert.Equal(UI_Render.instance.buttonSelect, Scene.Get<Image>(Scene.List + "/" + name).color);
             Assert.True(IsActive(name));
             Assert.Equal(view, ProfilView.instance.view);
         }
@@ -211,7 +211,7 @@ public class JobTests : IDisposable
 
         Pointer.Click(Scene.List + "/Group");
         Assert.False(IsActive("TourHanche"));
-        Assert.Equal(UI_Render.instnace.buttonBase, Scene.Get<Image>(Scene.List + "/TourHanche").color);
+        Assert.Equal(UI_Render.instance.buttonBase, Scene.Get<Image>(Scene.List + "/TourHanche").color);
 
         Pointer.Click(Scene.List + "/TourCou");
         Program.Place("TourCou", true, ProfilView_Type.Front);
