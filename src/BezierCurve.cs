@@ -17,7 +17,7 @@ public class BezierCurve
         bezierPoints = BezierCurve_Utility.ComputeSpline(this);
         // Length is measured after the matrix transform, so it is in world units rather than curve
         // units.
-        length = BezierCurve_Utility.ComputeLenght(this, matrix);
+        length = BezierCurve_Utility.ComputeLength(this, matrix);
     }
 
     public void DebugDraw(Matrix4x4 matrix)

@@ -75,7 +75,7 @@ public static class BezierCurve_Utility
     /// <summary>
     /// Needs ComputeSpline to have run first; otherwise the point array is null.
     /// </summary>
-    public static float ComputeLenght(BezierCurve bezierCurve, Matrix4x4 matrix)
+    public static float ComputeLength(BezierCurve bezierCurve, Matrix4x4 matrix)
     {
         float totalLength = 0f;
         Vector3[] points = bezierCurve.GetPoints();

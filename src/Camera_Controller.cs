@@ -80,20 +80,20 @@ public class Camera_Controller : MonoBehaviour
         CanvasRT_Manager.instance.objectIsMoving = true;
 
         Vector3 mouseOrigin = cam.ScreenToWorldPoint(Input.mousePosition);
-        Transform rendreTrans = cam.transform;
+        Transform renderTrans = cam.transform;
 
         while (CanvasRT_Manager.instance.isPointerDown)
         {
             // Offset between the cursor and camera, read after last frame's move, so panning
             // follows the pointer.
-            Vector3 diff = cam.ScreenToWorldPoint(Input.mousePosition) - rendreTrans.position;
+            Vector3 diff = cam.ScreenToWorldPoint(Input.mousePosition) - renderTrans.position;
             Vector3 newPos = mouseOrigin - diff;
 
             // Position is kept between 0 and the photo scale on both axes.
             newPos.x = Mathf.Clamp(newPos.x, 0f, Photo.instance.scale);
             newPos.y = Mathf.Clamp(newPos.y, 0f, Photo.instance.scale);
 
-            rendreTrans.position = newPos;
+            renderTrans.position = newPos;
 
             // Read again after moving so next frame's delta is measured from the new view.
             mouseOrigin = cam.ScreenToWorldPoint(Input.mousePosition);

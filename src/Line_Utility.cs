@@ -11,7 +11,7 @@ public static class Line_Utility {
 
         Vector3[] vertices = GetVertices(p, preset.thickness);
         Vector2[] uvs = GetUvs(p, preset);
-        int[] triangles = GetTraingles(p);
+        int[] triangles = GetTriangles(p);
 
         Mesh mesh = new Mesh();
         mesh.vertices = vertices;
@@ -189,7 +189,7 @@ public static class Line_Utility {
         };
     }
 
-    private static int[] GetTraingles(Vector2[] p) {
+    private static int[] GetTriangles(Vector2[] p) {
         int max = p.Length - 1;
         int[] triangles = new int[max * 6];
         // Per segment, vertices 2i and 2i+1 sit at point i, and 2i+2 and 2i+3 at point i+1.
