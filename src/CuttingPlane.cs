@@ -32,9 +32,9 @@ public static class CuttingPlane {
         Vector3 pictureScaleToPixel = new Vector3(1f / defaultScaleX * image.width, 1f / Photo.instance.scale * image.height, 1f);
         // Half the gap between the height and width spans, (10 - 5) * 0.5 = 2.5, is taken off x
         // before scaling.
-        float missingHeight = (Photo.instance.scale - defaultScaleX) * 0.5f;
+        float missingWidth = (Photo.instance.scale - defaultScaleX) * 0.5f;
         for (int i = 0; i < 4; i++) {
-            points[i].x -= missingHeight;
+            points[i].x -= missingWidth;
             points[i] = Vector3.Scale(points[i], pictureScaleToPixel);
         }
 

@@ -116,10 +116,10 @@ public static class Line_Utility {
         Vector3[] vertices = new Vector3[nbPoints * 2];
         int v = 0;
 
-        bool isA = nbPoints % 2 == 0;
+        bool isEven = nbPoints % 2 == 0;
         // For example, 5 points loop over i = 0 and 2, covering points 0–3, and the extra block
         // adds point 4.
-        int nbLine = isA ? nbPoints : nbPoints - 1;
+        int nbLine = isEven ? nbPoints : nbPoints - 1;
 
         for (int i = 0; i < nbLine; i += 2) {
             Vector2[] points = GetLinePoints(
@@ -137,7 +137,7 @@ public static class Line_Utility {
             vertices[v] = points[3]; v++;
         }
 
-        if (!isA) {
+        if (!isEven) {
             // The repeated last point gives a zero direction, so the end vertex offsets
             // perpendicular to the last segment.
             Vector2[] points = GetLinePoints(

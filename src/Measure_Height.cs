@@ -57,17 +57,17 @@ public class Measure_Height : MonoBehaviour {
 
     private void Update() {
 
-        int nbMeasures = sides.Length;
+        int nbSides = sides.Length;
 
         if (!isActive) {
             // Runs every inactive frame, keeping targets hidden.
-            for (int i = 0; i < nbMeasures; i++) {
+            for (int i = 0; i < nbSides; i++) {
                 sides[i].Switch();
             }
             return;
         }
 
-        for (int i = 0; i < nbMeasures; i++) {
+        for (int i = 0; i < nbSides; i++) {
             sides[i].Process(preset, eventName);
         }
 

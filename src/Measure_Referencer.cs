@@ -138,7 +138,7 @@ public class Measure_Referencer : MonoBehaviour
     /// </summary>
     public void ComputeExtraLengths()
     {
-        float[] cou_Poil = new float[]
+        float[] torsoCentersX = new float[]
         {
             save.tourPoitrine[3],
             save.tourTaille[3],
@@ -146,19 +146,19 @@ public class Measure_Referencer : MonoBehaviour
             save.tourHanche[3]
         };
 
-        float cou_Poil_Avg = 0;
-        int cou_Poil_Amount = 0;
-        for (int i = cou_Poil.Length - 1; i >= 0; i--)
+        float torsoCentersXAvg = 0;
+        int torsoCentersXAmount = 0;
+        for (int i = torsoCentersX.Length - 1; i >= 0; i--)
         {
-            if (cou_Poil[i] == 0) continue;
+            if (torsoCentersX[i] == 0) continue;
 
-            cou_Poil_Avg += cou_Poil[i];
-            cou_Poil_Amount++;
+            torsoCentersXAvg += torsoCentersX[i];
+            torsoCentersXAmount++;
         }
-        cou_Poil_Avg /= cou_Poil_Amount;
+        torsoCentersXAvg /= torsoCentersXAmount;
 
         // The difference in photo units is scaled by the front ratio, and Abs drops the direction.
-        save.longueurBrasColonne = Mathf.Abs((save.longueurBras[1] - cou_Poil_Avg) * heightRatio[0]);
+        save.longueurBrasColonne = Mathf.Abs((save.longueurBras[1] - torsoCentersXAvg) * heightRatio[0]);
         save.entreJambesCeinture = GetEntreJambes((save.tourCeinture[4] - save.entreJambes[1]) * heightRatio[0]);
     }
     public float GetEntreJambes(float value)

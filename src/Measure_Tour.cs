@@ -78,14 +78,14 @@ public class Measure_Tour : MonoBehaviour
     void UpdateMeasure()
     {
         isValid = GetIsValid();
-        float lengths = GetLengths();
+        float perimeter = GetPerimeter();
         Vector2 center = GetCenter();
         float sideLength = isSingleSide ? 0 : sides[1].GetRatioLength();
         // The lengths array is laid out as perimeter, front width, side width, center x, center y;
         // Measure_Referencer reads it by these indices.
-        Measure_Event_IsValid.IsValid(new Measure_IsValidInfo(isValid, eventName, new float[] { lengths, sides[0].GetRatioLength(), sideLength, center.x, center.y }));
+        Measure_Event_IsValid.IsValid(new Measure_IsValidInfo(isValid, eventName, new float[] { perimeter, sides[0].GetRatioLength(), sideLength, center.x, center.y }));
     }
-    float GetLengths()
+    float GetPerimeter()
     {
         if (!isValid) return 0;
 
