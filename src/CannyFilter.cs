@@ -180,7 +180,7 @@ public static class CannyFilter
         vec2i edge;
 
         // completing unfinished edges
-        while ((strongEdges.Dequeue(out edge)))
+        while (strongEdges.Dequeue(out edge))
         {
             for (int i = -1; i <= 1; ++i)
             {

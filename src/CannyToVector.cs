@@ -5,8 +5,6 @@ public static class CannyToVector
 {
     public static Vector2[] Process(Transform trans, CuttingPlane_Settings cuttingPlane, Measure_Infos measureInfos, Measure_Target_Side side)
     {
-        Vector2[] points = new Vector2[1];
-
         // The clockwise order makes index 0 a fixed corner, the origin for every side below.
         Vector3[] cropZonePoints = CuttingPlane.GetCropZonePoints(trans, cuttingPlane.planeLength, cuttingPlane.planeHeight, cuttingPlane.offset);
         cropZonePoints = Math_Utility.GetClockwiseOrder(cropZonePoints);
@@ -94,8 +92,6 @@ public static class CannyToVector
             }
         }
 
-        points = resultPoints.ToArray();
-
-        return points;
+        return resultPoints.ToArray();
     }
 }

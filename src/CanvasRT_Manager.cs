@@ -117,7 +117,7 @@ public class CanvasRT_Manager : MonoBehaviour
             return false;
 
         // Converted from canvas units to screen pixels so it matches the render texture size.
-        localCursor = (localCursor * UI_Canvas.instance.canvas.scaleFactor);
+        localCursor *= UI_Canvas.instance.canvas.scaleFactor;
 
         Vector2 rectSize = GetRectTransSize();
 

@@ -97,7 +97,7 @@ public class Measure_Height_Target : MonoBehaviour
         Vector2 offset = transform.right * (preset.arrowDistX + 2);
         Vector2[] points = new Vector2[]
         {
-            pos + (Vector2)offset,
+            pos + offset,
             isHorizontal ? new Vector2(pos.x, Photo.instance.bbox[0].y) : new Vector2(Photo.instance.bbox[0].x, pos.y)
         };
 

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Outline shape and the edge-detection pipeline settings for one circumference; asset names must
 /// contain an underscore.
 /// </summary>
-[CreateAssetMenuAttribute(fileName = "Data", menuName = "Measure_TourPreset", order = 1)]
+[CreateAssetMenu(fileName = "Data", menuName = "Measure_TourPreset", order = 1)]
 public class Measure_Tour_Preset : ScriptableObject
 {
     public BezierCurve[] bezierCurves;
